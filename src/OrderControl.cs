@@ -24,7 +24,7 @@ public class OrderControl : MonoBehaviour, GameListenerHelper.IOrderListener
     private float[] wareItemX = { -170, -55, 60, 170 };
     private float[] wareItemY = { 20, 20, 20, 20 };
 
-    private float[] orderListItemY = { 150, -50, 50, -150 };
+    private float[] orderListItemY = { 150, 50, -50, -150 };
 
     /// <summary>
     /// Status from the last order result. A value of 1 opens the success dialog on click, and any
