@@ -38,10 +38,14 @@ namespace DG.Tweening
 		// One frame on; true once it has ended.
 		internal bool update()
 		{
-			float elapsed = (Engine.now - start) / 1000f - delay;
-			if (target.gameObject.destroyed || elapsed < 0)
+			if (target.gameObject.destroyed)
 			{
-				return target.gameObject.destroyed;
+				return true;
+			}
+			float elapsed = (Engine.now - start) / 1000f - delay;
+			if (elapsed < 0)
+			{
+				return false;
 			}
 			float done = Math.Min(1, elapsed / duration);
 			apply(done);

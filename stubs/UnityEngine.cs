@@ -434,16 +434,14 @@ namespace UnityEngine
 		}
 	}
 
+	// Only the alpha that DOFade changes.
 	public struct Color
 	{
-		public float r;
-		public float g;
-		public float b;
 		public float a;
 
 		public static Color white
 		{
-			get { return new Color { r = 1, g = 1, b = 1, a = 1 }; }
+			get { return new Color { a = 1 }; }
 		}
 	}
 

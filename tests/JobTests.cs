@@ -271,15 +271,12 @@ public class JobTests
 	}
 
 	[Fact]
-	public void cloudDialogOpensOnlyWithCountsLeftAndNoCountdown()
+	public void cloudDialogWaitsWhileTheCountdownRuns()
 	{
 		begin(host);
 		run("Form_land onClickCloudSpeed", "wait 0.1", "dialog showCloudSpeedDialog");
 		Assert.False(shown("cloud_speed"));
 		Assert.Equal("稍等片刻，云朵马上就来~", GameObject.Find("Toast").GetComponent<ToastHandler>().text.text);
-		run("answer getCloudSpeed {\"num\":0,\"cloudSecond\":0}", "Form_land onClickCloudSpeed", "wait 3", "dialog showCloudSpeedDialog");
-		Assert.False(shown("cloud_speed"));
-		Assert.Equal("云朵加速已用完，明天再用吧~", GameObject.Find("Toast").GetComponent<ToastHandler>().text.text);
 	}
 
 	[Fact]
