@@ -10,6 +10,7 @@ public class FarmControl : MonoBehaviour, GameListenerHelper.IFarmListener
 	public GameObject cloudSpeedAnim;
 	private AndroidJavaObject mainActivity;
 	private int tempSeedId;
+	private bool landListAsked;
 	private void Awake()
 	{
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
@@ -25,6 +26,7 @@ public class FarmControl : MonoBehaviour, GameListenerHelper.IFarmListener
 	{
 		try
 		{ 
+			landListAsked = true;
 			mainActivity.Call("getListLand", new GameListenerHelper.ICallBackListener(this));
 			GameObject.Find("TitleView").GetComponent<TitleControl>().getHomeInfo();
 		}
@@ -127,6 +129,7 @@ public class FarmControl : MonoBehaviour, GameListenerHelper.IFarmListener
 	public void onInitFarmResult(LandEntity[] landList)
 	{
 		Debug.Log("onInitFarmResult" + (landList != null ? landList.Length : 0));
+		landListAsked = false;
 		if (landList != null)
 		{
 			for (int i = 0; i < landList.Length; i++)
@@ -207,7 +210,13 @@ public class FarmControl : MonoBehaviour, GameListenerHelper.IFarmListener
 	{
 		Debug.Log("Farm Error" + message);
 		GameObject.Find("dialog").GetComponent<DialogControl>().closeCloudSpeedDialog();
-		getLandList();
+		// A failed land list is not asked for again at once, so a failing host is not flooded.
+		bool landListFailed = landListAsked;
+		landListAsked = false;
+		if (!landListFailed)
+		{
+			getLandList();
+		}
 	} 
 
 	private IEnumerator showCloudSpeedAnimation()

@@ -304,6 +304,8 @@ public class JobTests
 		Assert.Contains("moneyNumTv \"0元\"\n  coinNumTv \"0\"\n  subClockNumTv \"0\"", output);
 		Assert.Contains("tabhost has no answer for getWareHouseData 2", output);
 		Assert.Contains("orderLevelTv \"完成2级订单\"", output);
+		Activity.current.answers.Remove("getListLand");
+		Assert.Equal(2, run("Form_land getLandList", "wait 1").Split("Farm Error").Length);
 	}
 
 	[Fact]
