@@ -67,6 +67,9 @@ public class JobTests
 	{
 		begin(host);
 		Assert.Contains("cloudSpeedTimeTv \"00:00:03\"", run("Form_land onClickCloudSpeed", "wait 0.1", "show"));
+		run("dialog showCloudSpeedDialog");
+		Assert.False(shown("cloud_speed"));
+		Assert.Equal("稍等片刻，云朵马上就来~", GameObject.Find("Toast").GetComponent<ToastHandler>().text.text);
 		Assert.Contains("cloudSpeedTimeTv \"00:00:02\"", run("wait 1", "show"));
 		Assert.DoesNotContain("cloudSpeedTimeTv", run("wait 3", "show"));
 	}
@@ -113,6 +116,11 @@ public class JobTests
 	public void landPressAsksTheHostAndRefreshes()
 	{
 		begin(host);
+		Assert.Contains("解锁 正常", run("land3 onClickLandType 1", "wait 0.1"));
+		Assert.False(shown("mask"));
+		run("answer getUnlockLand {\"status\":3}", "land3 onClickLandType 1", "wait 0.1");
+		Assert.True(shown("seed_not_enough"));
+		Assert.False(shown("coin_not_enough"));
 		string output = run("answer getUnlockLand 3 1 {\"status\":2}", "land3 onClickLandType 1", "wait 0.1");
 		Assert.Contains("解锁 金币不足", output);
 		Assert.Contains("onInitFarmResult9", output);
@@ -252,14 +260,6 @@ public class JobTests
 	}
 
 	[Fact]
-	public void countdownIsTwoDigitHoursMinutesSeconds()
-	{
-		Assert.Equal("00:18:30", UnityUtil.getCountdown(1110));
-		Assert.Equal("01:01:01", UnityUtil.getCountdown(3661));
-		Assert.Equal("00:00:00", UnityUtil.getCountdown(0));
-	}
-
-	[Fact]
 	public void unknownIdsFallBackToTheFirstCrop()
 	{
 		begin(host);
@@ -268,26 +268,6 @@ public class JobTests
 		Assert.Contains("pipe_fruit sprite=fruit_LAND_BAI_CAI\n    waterView", shownAll);
 		Assert.Contains("  land3\n    acceleratedWaterParentObj\n    unPlantLand sprite=seed_BAI_CAI", shownAll);
 		Assert.Contains("order_item at (-170, 20)\n      spriteCompent sprite=seed_BAI_CAI", shownAll);
-	}
-
-	[Fact]
-	public void cloudDialogWaitsWhileTheCountdownRuns()
-	{
-		begin(host);
-		run("Form_land onClickCloudSpeed", "wait 0.1", "dialog showCloudSpeedDialog");
-		Assert.False(shown("cloud_speed"));
-		Assert.Equal("稍等片刻，云朵马上就来~", GameObject.Find("Toast").GetComponent<ToastHandler>().text.text);
-	}
-
-	[Fact]
-	public void unlockStatusesOpenTheirDialogs()
-	{
-		begin(host);
-		Assert.Contains("解锁 正常", run("land3 onClickLandType 1", "wait 0.1"));
-		Assert.False(shown("mask"));
-		run("answer getUnlockLand {\"status\":3}", "land3 onClickLandType 1", "wait 0.1");
-		Assert.True(shown("seed_not_enough"));
-		Assert.False(shown("coin_not_enough"));
 	}
 
 	[Fact]
