@@ -123,20 +123,20 @@ public class LandControl : MonoBehaviour
 	}
 	IEnumerator fruitCountDown(int second)
 	{
-		int coinTime = second;
-		while (coinTime >= 0)
+		int fruitTime = second;
+		while (fruitTime >= 0)
 		{
 			yield return new WaitForSecondsRealtime(1);
-			if (coinTime <= 0)
+			if (fruitTime <= 0)
 			{
 				fruit_timeTv.gameObject.SetActive(false);
 				StopCoroutine(fruitTimeControl);
 			}
 			else
 			{
-				coinTime--;
+				fruitTime--;
 			}
-			fruit_timeTv.text = UnityUtil.getCountdown(coinTime);
+			fruit_timeTv.text = UnityUtil.getCountdown(fruitTime);
 		}
 	}
 

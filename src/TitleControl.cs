@@ -34,7 +34,7 @@ public class TitleControl : MonoBehaviour, GameListenerHelper.IHomeListener
 
     private Coroutine timeControl;// 计时器
 
-    private int coinTime = 0;// 云速倒计时
+    private int cloudSpeedTime = 0;// 云速倒计时
 
 
 
@@ -147,20 +147,20 @@ public class TitleControl : MonoBehaviour, GameListenerHelper.IHomeListener
 
     public void onCloudSecondResult(int cloudSecondNum)
     {
-        // Stops the previous countdown so two coroutines never decrement coinTime together.
+        // Stops the previous countdown so two coroutines never decrement cloudSpeedTime together.
         if (timeControl != null)
         {
             StopCoroutine(timeControl);
         }
 
-        coinTime = cloudSecondNum;
+        cloudSpeedTime = cloudSecondNum;
 
         if (cloudSecondNum > 0)
         {
-            cloudSpeedTimeTv.text = UnityUtil.getCountdown(coinTime);
+            cloudSpeedTimeTv.text = UnityUtil.getCountdown(cloudSpeedTime);
             cloudSpeedTimeTv.gameObject.SetActive(true);
 
-            timeControl = StartCoroutine(timeConteller());
+            timeControl = StartCoroutine(cloudSpeedCountDown());
         }
         else
         {
@@ -170,29 +170,29 @@ public class TitleControl : MonoBehaviour, GameListenerHelper.IHomeListener
 
     public int CloudSpeedTime
     {
-        get { return coinTime; }
+        get { return cloudSpeedTime; }
         // Changes the running countdown without restarting it.
-        set { coinTime = value; }
+        set { cloudSpeedTime = value; }
     }
 
-    IEnumerator timeConteller()
+    IEnumerator cloudSpeedCountDown()
     {
         // Ticks on real time, so timeScale does not affect it. Starting from 3, the text shows 2,
         // 1, 0, and the next tick hides it.
-        while (coinTime >= 0)
+        while (cloudSpeedTime >= 0)
         {
             yield return new WaitForSecondsRealtime(1f);
-            if (coinTime <= 0)
+            if (cloudSpeedTime <= 0)
             {
                 cloudSpeedTimeTv.gameObject.SetActive(false);
                 StopCoroutine(timeControl);
             }
             else
             {
-                coinTime--;
+                cloudSpeedTime--;
             }
 
-            cloudSpeedTimeTv.text = UnityUtil.getCountdown(coinTime);
+            cloudSpeedTimeTv.text = UnityUtil.getCountdown(cloudSpeedTime);
 
         }
     }
