@@ -21,8 +21,8 @@ public class OrderControl : MonoBehaviour, GameListenerHelper.IOrderListener
     /// <summary>
     /// One slot per tile, indexed by list position. This is why at most four orders are laid out.
     /// </summary>
-    private float[] wareItemX = { -170, -55, 60, 170 };
-    private float[] wareItemY = { 20, 20, 20, 20 };
+    private float[] orderItemX = { -170, -55, 60, 170 };
+    private float[] orderItemY = { 20, 20, 20, 20 };
 
     private float[] orderListItemY = { 150, 50, -50, -150 };
 
@@ -30,7 +30,7 @@ public class OrderControl : MonoBehaviour, GameListenerHelper.IOrderListener
     /// Status from the last order result. A value of 1 opens the success dialog on click, and any
     /// other value opens the fail dialog.
     /// </summary>
-    int type = 1;
+    int orderStatus = 1;
 
     private AndroidJavaObject mainActivity;
 
@@ -53,7 +53,7 @@ public class OrderControl : MonoBehaviour, GameListenerHelper.IOrderListener
     {
         try
         {
-            if (type == 1)
+            if (orderStatus == 1)
             {
                 GameObject.Find("dialog").GetComponent<DialogControl>().showOrderSuccess();
             }
@@ -78,9 +78,9 @@ public class OrderControl : MonoBehaviour, GameListenerHelper.IOrderListener
         {
             Debug.Log("getOrderData ERROR"+e.Message);
             // If the host call fails, fixed sample data is shown instead. It has no status field,
-            // so type becomes 0 and a click opens the fail dialog.
-            LandListEntity landEntity = JsonUtility.FromJson<LandListEntity>("{\"orderLevel\":0,\"farmOrderDataList\":[ {\"id\":1,\"ownNum\":1,\"targetNum\":3,\"imgUrl\":null},{\"id\":2,\"ownNum\":2,\"targetNum\":1,\"imgUrl\":null},{\"id\":3,\"ownNum\":0,\"targetNum\":1,\"imgUrl\":null},{\"id\":4,\"ownNum\":3,\"targetNum\":1,\"imgUrl\":null}],\"awardCash\":5}");
-            onGetOrderListResult(landEntity);
+            // so orderStatus becomes 0 and a click opens the fail dialog.
+            LandListEntity fakeJson = JsonUtility.FromJson<LandListEntity>("{\"orderLevel\":0,\"farmOrderDataList\":[ {\"id\":1,\"ownNum\":1,\"targetNum\":3,\"imgUrl\":null},{\"id\":2,\"ownNum\":2,\"targetNum\":1,\"imgUrl\":null},{\"id\":3,\"ownNum\":0,\"targetNum\":1,\"imgUrl\":null},{\"id\":4,\"ownNum\":3,\"targetNum\":1,\"imgUrl\":null}],\"awardCash\":5}");
+            onGetOrderListResult(fakeJson);
         }
     }
 
@@ -101,7 +101,7 @@ public class OrderControl : MonoBehaviour, GameListenerHelper.IOrderListener
 
     public void onGetOrderListResult(LandListEntity order)
     {
-        type = order.status;
+        orderStatus = order.status;
        orderLevelTv.text =  "完成" + order.orderLevel + "级订单";
         getMoneyBtnTv.text = "获得" + order.awardCash + "元";
 
@@ -122,13 +122,13 @@ public class OrderControl : MonoBehaviour, GameListenerHelper.IOrderListener
                 // Entries after the fourth are ignored because the position arrays hold four
                 // slots.
                 if (i > 3) break;
-                GameObject baby = GameObject.Instantiate(order_item, new Vector2(0, 0), Quaternion.identity);
+                GameObject item = GameObject.Instantiate(order_item, new Vector2(0, 0), Quaternion.identity);
                 // The parent is assigned before the local position is set, so the slot position is
                 // relative to the grid.
-                baby.transform.parent = orderGrid.transform;
-                baby.transform.localPosition = new Vector2(wareItemX[i], wareItemY[i]);
-                baby.GetComponent<Order_item>().setSeedType(order.farmOrderDataList[i].id);
-                baby.GetComponent<Order_item>().setOrderNum(order.farmOrderDataList[i].ownNum, order.farmOrderDataList[i].targetNum);
+                item.transform.parent = orderGrid.transform;
+                item.transform.localPosition = new Vector2(orderItemX[i], orderItemY[i]);
+                item.GetComponent<Order_item>().setSeedType(order.farmOrderDataList[i].id);
+                item.GetComponent<Order_item>().setOrderNum(order.farmOrderDataList[i].ownNum, order.farmOrderDataList[i].targetNum);
            }
         }
 
@@ -148,11 +148,11 @@ public class OrderControl : MonoBehaviour, GameListenerHelper.IOrderListener
             for (int i = 0; i < order.farmOrderDataList.Length; i++)
             {
                 if (i > 3) break;
-                GameObject baby = GameObject.Instantiate(order_List_itemDialog, new Vector2(0, 0), Quaternion.identity);
-                baby.transform.parent = order_List_GridDialog.transform;
-                baby.transform.localPosition = new Vector2(0, orderListItemY[i]);
-                baby.GetComponent<Order_item>().setSeedType(order.farmOrderDataList[i].id);
-                baby.GetComponent<Order_item>().setOrderDialogListNum(order.farmOrderDataList[i].ownNum, order.farmOrderDataList[i].targetNum, "茄子");
+                GameObject item = GameObject.Instantiate(order_List_itemDialog, new Vector2(0, 0), Quaternion.identity);
+                item.transform.parent = order_List_GridDialog.transform;
+                item.transform.localPosition = new Vector2(0, orderListItemY[i]);
+                item.GetComponent<Order_item>().setSeedType(order.farmOrderDataList[i].id);
+                item.GetComponent<Order_item>().setOrderDialogListNum(order.farmOrderDataList[i].ownNum, order.farmOrderDataList[i].targetNum, "茄子");
             }
         }
     }
