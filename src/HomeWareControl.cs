@@ -57,7 +57,7 @@ public class HomeWareControl : MonoBehaviour, GameListenerHelper.IHomeWareListen
 		{
 			for (int i = 0; i < landList.Length; i++)
 			{
-				GameObject obj = Instantiate(wareItem, new Vector2(0, 0), Quaternion.identity) as GameObject;
+				GameObject obj = Instantiate(wareItem, new Vector2(0, 0), Quaternion.identity);
 				obj.transform.parent = wareGrid.transform;
 				obj.transform.localPosition = new Vector2(wareItemX[i], wareItemY[i]);
 				switch (clickType)

@@ -107,7 +107,7 @@ public class Order_item : MonoBehaviour
 
             orderProGreed.gameObject.SetActive(false);
             orderProRed.gameObject.SetActive(true);
-            orderProRed.fillAmount = (float)ownNum / ((float)targetNum);
+            orderProRed.fillAmount = (float)ownNum / targetNum;
         }
     }
 
@@ -117,7 +117,7 @@ public class Order_item : MonoBehaviour
         orderNumDialogTv.text = ownNum + "/" + targetNum;
 
         // Image.fillAmount clamps to 0..1, so 2 of 1 shows a full bar.
-        orderProDialogGreed.fillAmount = (float)ownNum / ((float)targetNum);
+        orderProDialogGreed.fillAmount = (float)ownNum / targetNum;
     }
 
     /// <summary>
