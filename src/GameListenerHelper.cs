@@ -4,7 +4,7 @@ using LitJson;
 
 public class GameListenerHelper
 {
-    private static string basePack = "com.ym.game.IUnitySendMessageCallback";
+    private static string callbackInterface = "com.ym.game.IUnitySendMessageCallback";
 
     public interface IFarmListener
     {
@@ -60,22 +60,22 @@ public class GameListenerHelper
 
         private readonly IOrderListener orderListener;
 
-        public ICallBackListener(IHomeListener listener) : base(basePack)
+        public ICallBackListener(IHomeListener listener) : base(callbackInterface)
         {
             this.titleListener = listener;
         }
 
-        public ICallBackListener(IFarmListener listener) : base(basePack)
+        public ICallBackListener(IFarmListener listener) : base(callbackInterface)
         {
             this.farmListener = listener;
         }
 
-        public ICallBackListener(IHomeWareListener listener) : base(basePack)
+        public ICallBackListener(IHomeWareListener listener) : base(callbackInterface)
         {
             this.wareListener = listener;
         }
 
-        public ICallBackListener(IOrderListener listener) : base(basePack)
+        public ICallBackListener(IOrderListener listener) : base(callbackInterface)
         {
             this.orderListener = listener;
         }

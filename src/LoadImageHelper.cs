@@ -16,14 +16,14 @@ public class LoadImageHelper : MonoBehaviour
 
         // The texture is assigned only when LoadImageMgr calls back. LoadImageMgr.instance must
         // already exist.
-        StartCoroutine(this.LoadTeture(url, (tex) =>
+        StartCoroutine(this.LoadTexture(url, (tex) =>
         {
             rawImage.texture = tex;
         }));
     }
 
     // 加载 图片
-    IEnumerator LoadTeture(string url, System.Action<Texture2D> cb)
+    IEnumerator LoadTexture(string url, System.Action<Texture2D> cb)
     {
         yield return LoadImageMgr.instance.LoadImage(url, cb);
     }

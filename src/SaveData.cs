@@ -14,18 +14,18 @@ public class SaveData
         return instance;
     }
 
-    private string savaMusicKey = "MUSIC_KEY_TEST_1";
+    private string saveMusicKey = "MUSIC_KEY_TEST_1";
 
     // 是否开启了音乐开关
     public int isOpenMusic()
     {
         // Returns 0 when the key was never set, and TitleControl treats 0 as music on.
-        return PlayerPrefs.GetInt(savaMusicKey,0);
+        return PlayerPrefs.GetInt(saveMusicKey,0);
     }
 
     // 设置打开或者关闭标志
     public void setMusicTag(int tag)
     {
-        PlayerPrefs.SetInt(savaMusicKey, tag);
+        PlayerPrefs.SetInt(saveMusicKey, tag);
     }
 }
