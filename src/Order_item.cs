@@ -15,7 +15,7 @@ public class Order_item : MonoBehaviour
     /// <summary>
     /// 字典
     /// </summary>
-    public Dictionary<SeedType, Sprite> ColorDic;
+    public Dictionary<SeedType, Sprite> SpriteDic;
     /// <summary>
     /// 当前精灵类型
     /// </summary>
@@ -40,11 +40,11 @@ public class Order_item : MonoBehaviour
     {
         // Built in Awake so setSeedType, called right after Instantiate, finds the map filled. If
         // Sprites lists a seedType twice, the first entry wins.
-        ColorDic = new Dictionary<SeedType, Sprite>();
+        SpriteDic = new Dictionary<SeedType, Sprite>();
         for (int i = 0; i < Sprites.Length; i++)
         {
-            if (!ColorDic.ContainsKey(Sprites[i].seedType))
-                ColorDic.Add(Sprites[i].seedType, Sprites[i].seedsprite);
+            if (!SpriteDic.ContainsKey(Sprites[i].seedType))
+                SpriteDic.Add(Sprites[i].seedType, Sprites[i].seedsprite);
         }
     }
 
@@ -85,9 +85,9 @@ public class Order_item : MonoBehaviour
       
         Spriteflower = seedType;
         // A type with no configured sprite leaves the renderer's previous sprite in place.
-        if (ColorDic.ContainsKey(seedType))
+        if (SpriteDic.ContainsKey(seedType))
         {
-            spriteCompent.sprite = ColorDic[seedType];
+            spriteCompent.sprite = SpriteDic[seedType];
         }
     }
 

@@ -13,7 +13,7 @@ public class RipeFruit : MonoBehaviour
     /// <summary>
     /// 字典
     /// </summary>
-    public Dictionary<SeedType, Sprite> ColorDic;
+    public Dictionary<SeedType, Sprite> SpriteDic;
     /// <summary>
     /// 当前精灵类型
     /// </summary>
@@ -29,11 +29,11 @@ public class RipeFruit : MonoBehaviour
     {
         // Filled in Awake so setFruitType works right after Instantiate. If Sprites lists a type
         // twice, the first entry wins.
-        ColorDic = new Dictionary<SeedType, Sprite>();
+        SpriteDic = new Dictionary<SeedType, Sprite>();
         for (int i = 0; i < Sprites.Length; i++)
         {
-            if (!ColorDic.ContainsKey(Sprites[i].seedType))
-                ColorDic.Add(Sprites[i].seedType, Sprites[i].fruitsprite);
+            if (!SpriteDic.ContainsKey(Sprites[i].seedType))
+                SpriteDic.Add(Sprites[i].seedType, Sprites[i].fruitsprite);
         }
     }
 
@@ -74,9 +74,9 @@ public class RipeFruit : MonoBehaviour
 
         Spriteflower = seedType;
         // A type with no sprite leaves the renderer unchanged.
-        if (ColorDic.ContainsKey(seedType))
+        if (SpriteDic.ContainsKey(seedType))
         {
-            spriteCompent.sprite = ColorDic[seedType];
+            spriteCompent.sprite = SpriteDic[seedType];
         }
     }
 

@@ -13,7 +13,7 @@ public class seed : MonoBehaviour
     /// <summary>
     /// 字典
     /// </summary>
-    public Dictionary<SeedType, Sprite> ColorDic;
+    public Dictionary<SeedType, Sprite> SpriteDic;
     /// <summary>
     /// 当前精灵类型
     /// </summary>
@@ -29,11 +29,11 @@ public class seed : MonoBehaviour
     {
         // Must exist before setSeedType runs, including right after Instantiate. A duplicate
         // seedType keeps its first sprite.
-        ColorDic = new Dictionary<SeedType, Sprite>();
+        SpriteDic = new Dictionary<SeedType, Sprite>();
         for(int i = 0; i < Sprites.Length; i++)
         {
-            if(!ColorDic.ContainsKey(Sprites[i].seedType))
-                ColorDic.Add(Sprites[i].seedType, Sprites[i].seedsprite);
+            if(!SpriteDic.ContainsKey(Sprites[i].seedType))
+                SpriteDic.Add(Sprites[i].seedType, Sprites[i].seedsprite);
         }
     }
 
@@ -74,9 +74,9 @@ public class seed : MonoBehaviour
 
         Spriteflower = seedType;
         // A type with no configured sprite keeps the current sprite.
-        if (ColorDic.ContainsKey(seedType))
+        if (SpriteDic.ContainsKey(seedType))
         {
-            spriteCompent.sprite = ColorDic[seedType];
+            spriteCompent.sprite = SpriteDic[seedType];
         }
     }
 
