@@ -10,7 +10,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test runs the start as the player does: Game.start, then typed lines.
-public class JobTests
+public class GameTests
 {
 	const string host = "activity.json";
 
